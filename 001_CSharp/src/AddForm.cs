@@ -27,11 +27,11 @@ namespace CSharp
 		[DllImport("sec.dll", CharSet = CharSet.Unicode)]
 		public static extern int sec_GetLastError();
 		[DllImport("sec.dll", CharSet = CharSet.Unicode)]
-		public static extern bool sec_GetConnectionsList(ref object ids);
+		public static extern bool sec_GetConnectionsList([MarshalAs(UnmanagedType.Struct)] ref object ids);
 		[DllImport("sec.dll", CharSet = CharSet.Unicode)]
-		public static extern bool sec_GetParam(int id, ref object tag, ref object val);
+		public static extern bool sec_GetParam(int id, [MarshalAs(UnmanagedType.Struct)] ref object tag, [MarshalAs(UnmanagedType.Struct)] ref object val);
 		[DllImport("sec.dll", CharSet = CharSet.Unicode)]
-		public static extern bool sec_SetParam(int id, ref object tag, ref object val);
+		public static extern bool sec_SetParam(int id, [MarshalAs(UnmanagedType.Struct)] ref object tag, [MarshalAs(UnmanagedType.Struct)] ref object val);
 		[DllImport("sec.dll", CharSet = CharSet.Unicode)]
 		public static extern bool sec_CreateConnection(CONNECTION_TYPE connectionType, ref int id);
 		[DllImport("sec.dll", CharSet = CharSet.Unicode)]

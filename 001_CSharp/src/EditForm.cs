@@ -37,9 +37,9 @@ namespace CSharp
 		/// crosses as a SAFEARRAY of VARIANT; the host list in both directions relies on that.
 		/// </summary>
 		[DllImport("sec.dll", CharSet = CharSet.Unicode)] public static extern int sec_GetLastError();
-		[DllImport("sec.dll", CharSet = CharSet.Unicode)] public static extern Boolean sec_GetConnectionsList(ref object  ids);
-		[DllImport("sec.dll", CharSet = CharSet.Unicode)] public static extern Boolean sec_GetParam(int id, ref object tag, ref object val);
-		[DllImport("sec.dll", CharSet = CharSet.Unicode)] public static extern Boolean sec_SetParam(int id, ref object tag, ref object val);
+		[DllImport("sec.dll", CharSet = CharSet.Unicode)] public static extern Boolean sec_GetConnectionsList([MarshalAs(UnmanagedType.Struct)] ref object  ids);
+		[DllImport("sec.dll", CharSet = CharSet.Unicode)] public static extern Boolean sec_GetParam(int id, [MarshalAs(UnmanagedType.Struct)] ref object tag, [MarshalAs(UnmanagedType.Struct)] ref object val);
+		[DllImport("sec.dll", CharSet = CharSet.Unicode)] public static extern Boolean sec_SetParam(int id, [MarshalAs(UnmanagedType.Struct)] ref object tag, [MarshalAs(UnmanagedType.Struct)] ref object val);
 		[DllImport("sec.dll", CharSet = CharSet.Unicode)] public static extern Boolean sec_ApplyConnection(long  id);
 		#endregion
 

@@ -88,13 +88,13 @@ namespace CSharp
         public static extern int sec_GetLastError();
 
         [DllImport("sec.dll", CharSet = CharSet.Unicode)]
-        public static extern Boolean sec_ConnectService(ref Object host);
+        public static extern Boolean sec_ConnectService([MarshalAs(UnmanagedType.Struct)] ref Object host);
 
         [DllImport("sec.dll", CharSet = CharSet.Unicode)]
         public static extern Boolean sec_DisconnectService();
 
         [DllImport("sec.dll", CharSet = CharSet.Unicode)]
-        public static extern Boolean sec_GetConnectionsList(ref Object ids);
+        public static extern Boolean sec_GetConnectionsList([MarshalAs(UnmanagedType.Struct)] ref Object ids);
 
         [DllImport("sec.dll", CharSet = CharSet.Unicode)]
         public static extern Boolean sec_CreateConnection(CONNECTION_TYPE connectionType, ref Int64 id);
@@ -112,10 +112,10 @@ namespace CSharp
         public static extern Boolean sec_UpdateConnectionStatus(Int64 id);
 
         [DllImport("sec.dll", CharSet = CharSet.Unicode)]
-        public static extern Boolean sec_GetParam(int id, ref Object tag, ref Object val);
+        public static extern Boolean sec_GetParam(int id, [MarshalAs(UnmanagedType.Struct)] ref Object tag, [MarshalAs(UnmanagedType.Struct)] ref Object val);
 
         [DllImport("sec.dll", CharSet = CharSet.Unicode)]
-        public static extern Boolean sec_SetParam(int id, ref Object tag, ref Object val);
+        public static extern Boolean sec_SetParam(int id, [MarshalAs(UnmanagedType.Struct)] ref Object tag, [MarshalAs(UnmanagedType.Struct)] ref Object val);
 
         [DllImport("sec.dll", CharSet = CharSet.Unicode)]
         public static extern Boolean sec_ApplyConnection(Int64 id);
