@@ -455,6 +455,7 @@ namespace sec.model
 		{
 			[XmlAttribute("value")]
 			public uint Value { get; set; }
+			public static readonly XmlMaxConns One = 1u;
 			public static implicit operator uint(XmlMaxConns me) => me.Value;
 			public static implicit operator XmlMaxConns(uint me) => new XmlMaxConns { Value = me };
 

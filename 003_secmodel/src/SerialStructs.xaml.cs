@@ -50,7 +50,8 @@ namespace sec.model
 		/// </summary>
 		Client = 0,
 		Server = 1,
-		Udp = 2
+		Udp = 2,
+		ModbusSlave = 3
 	}
 
 	/// <summary>

@@ -46,7 +46,7 @@ namespace sec.model
 			return (T)ser.Deserialize(r);
 		}
 
-		public static XElement ToXElement<T>(T t)
+		public static XElement ToXElement<T>(this T t)
 		{
 			var ser = new XmlSerializer(typeof(T));
 			var doc = new XDocument();

@@ -11,6 +11,14 @@ namespace sec.Activator
 		private WizardModel.Message messageModel;
 		private readonly global::sec.Utils.Activator activator;
 
+		public WizardWindow(WizardModel model)
+		{
+			this.model = model;
+			activator = new service.Activator();
+			InitializeComponent();
+			DataContext = this;
+		}
+
 		/// <summary>
 		/// The parameter is an object so non-WPF callers can pass a parent. The cast throws for
 		/// anything that is not a Window, while null passes through.

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.ServiceProcess;
 using System.Xml.Linq;
 using sec.model;
+using License = sec.model.License;
 
 namespace sec.service
 {
@@ -26,6 +27,10 @@ namespace sec.service
 		License GetLicense (bool update = true);
 		string Activate (string code);
 		IEnumerable<XElement> GetRemoteConnections ();
+		/// <summary>
+		/// Writes one ADD packet per connection, which RestoreConnectionsFromBackup sends back.
+		/// </summary>
+		void BackupConnections (string path);
 		void RestoreConnectionsFromBackup (string path);
 		string ResetStat (Connection conn, Peer peer);
 		string DisconnectPeer (Connection conn, Peer peer);

@@ -1,5 +1,4 @@
 using Eltima;
-using RestoreWindowPlace;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -317,6 +316,18 @@ namespace sec.service
             catch (Exception)
             {
                 Disconnect();
+            }
+        }
+
+        public void BackupConnections(string path)
+        {
+            using (var writer = new StreamWriter(path, false, Encoding.UTF8))
+            {
+                foreach (var conn in Connections)
+                {
+                    Packet.Write(writer, Packet.Make(Xml.OP_ADD, conn.WriteXml()), true);
+                    writer.WriteLine();
+                }
             }
         }
 

@@ -91,7 +91,7 @@ namespace sec.service
             @this.Peers.MergeXml(p => p.Key, status.Elements("remotehost"), nq, (p, x) =>
             {
                 var state = x.ParseAs<Peer.PeerState>();
-                if (@this.IsPaused || @this.Mode == Mode.VPC_MODE_CLIENT && state.State != 1)
+                if (@this.IsPaused || @this.Mode == Mode.Client && state.State != 1)
                 {
                     state.Time = "-";
                 }
@@ -113,13 +113,13 @@ namespace sec.service
             {
                 @this.NetStatus = net_state;
             }
-            else if (@this.Mode == Mode.VPC_MODE_CLIENT)
+            else if (@this.Mode == Mode.Client)
             {
                 int connections = @this.Peers.Count(p => p.IsConnected);
                 @this.NetStatus = new sec.model.status.Network
                 {
                     Connections = connections,
-                    State = connections > 0 ? sec.model.status.Network.Status.NET_STATUS_CONNECTED : sec.model.status.Network.Status.NET_STATUS_LISTENING,
+                    State = connections > 0 ? sec.model.status.Network.Status.Connected : sec.model.status.Network.Status.Listen,
                 };
             }
         }

@@ -62,13 +62,13 @@ namespace sec.vm
             // the peer count alone.
             switch( Model.Mode )
             {
-            case Mode.SERVER:
+            case Mode.Server:
                 connections = HostCount.CombineLatest( Model.ObserveProperty( x => x.Proto ), ( c, p ) => $"{c} / {p.ActualLimit}" );
                 break;
-            case Mode.CLIENT:
+            case Mode.Client:
                 connections = Model.ObserveProperty( x => x.NetStatus ).CombineLatest( HostCount, ( n, c ) => $"{n.Connections} / {c}" );
                 break;
-            case Mode.UDP:
+            case Mode.Udp:
                 connections = HostCount.Select( x => x.ToString() );
                 break;
             default:
@@ -81,7 +81,7 @@ namespace sec.vm
             // UDP peers cannot be disconnected, which matches the collapsed button in that mode.
             DisconnectHostCommand = new Command(
                 p => DisconnectPeer( (Peer) p ),
-                p => p != null && Model.Mode != Mode.UDP
+                p => p != null && Model.Mode != Mode.Udp
                 );
 
             ResetHostStatCommand = new Command(
@@ -136,15 +136,15 @@ namespace sec.vm
         public ReadOnlyReactiveProperty<string> Protocol { get; }
         public ReadOnlyReactiveProperty<ushort> NetworkPort { get; }
 
-        public Visibility DisconnnectButtonVisibility => Model.Mode == Mode.UDP ? Visibility.Collapsed : Visibility.Visible;
+        public Visibility DisconnnectButtonVisibility => Model.Mode == Mode.Udp ? Visibility.Collapsed : Visibility.Visible;
         public ReadOnlyReactiveProperty<string> Connections { get; }
         public ReadOnlyReactiveProperty<string> Encryption { get; }
         public ReadOnlyReactiveProperty<string> Authorization { get; }
 
         // Proxy
-        public Visibility SecurityVisibility => ShowIf( Model.Mode != Mode.UDP );
-        public Visibility NetworkPortVisibility => ShowIf( Model.Mode != Mode.CLIENT );
-        public Visibility ProxyVisibility => ShowIf( Model.Mode == Mode.CLIENT );
+        public Visibility SecurityVisibility => ShowIf( Model.Mode != Mode.Udp );
+        public Visibility NetworkPortVisibility => ShowIf( Model.Mode != Mode.Client );
+        public Visibility ProxyVisibility => ShowIf( Model.Mode == Mode.Client );
         public ReadOnlyReactiveProperty<string> Proxy { get; }
         public ReadOnlyReactiveProperty<string> ProxyAuthorization { get; }
 
@@ -158,7 +158,7 @@ namespace sec.vm
         /// <summary>
         /// In CLIENT mode these rows move up by one, e.g. Connections goes from row 4 to row 3.
         /// </summary>
-        private int Row( int row ) => Model.Mode != Mode.CLIENT ? row : row - 1;
+        private int Row( int row ) => Model.Mode != Mode.Client ? row : row - 1;
 
 
         public ReadOnlyReactiveProperty<int> HostCount { get; }
@@ -168,7 +168,7 @@ namespace sec.vm
         /// <summary>
         /// The status column gets real width only in CLIENT mode.
         /// </summary>
-        public double StatusColumnWidth => Model.Mode == Mode.CLIENT ? 90 : 1;
+        public double StatusColumnWidth => Model.Mode == Mode.Client ? 90 : 1;
         public ReadOnlyReactiveProperty<double> VirtualPortRowHeight { get; }
         public Command ResetHostStatCommand { get; }
         public Command DisconnectHostCommand { get; }
@@ -187,7 +187,7 @@ namespace sec.vm
 
             // Gives ports 5000–9999. CLIENT mode mirrors them to 55537–60536.
             int port = r.Next( 5000, 10000 );
-            if( Model.Mode == Mode.CLIENT )
+            if( Model.Mode == Mode.Client )
                 port = 65536 - port;
 
             // Octets fall in 0–254, the connect time is up to 999 minutes ago, and the byte counts
@@ -262,9 +262,9 @@ namespace sec.vm
         /// Any mode other than CLIENT or SERVER gets the UDP label.
         /// </summary>
         private string fq() =>
-            Model.Mode == Mode.CLIENT ?
+            Model.Mode == Mode.Client ?
                 Properties.Resources.Info_Hosts_Client :
-                ( Model.Mode == Mode.SERVER ?
+                ( Model.Mode == Mode.Server ?
                 Properties.Resources.Info_Hosts_Server :
                 Properties.Resources.Info_Hosts_Udp );
     }

@@ -159,25 +159,25 @@ namespace sec.vm
 			var control = Control.Instance;
 
 			control
-				.ObserveProperty(c => c.IsConnected, isPushValue: true)
+				.ObserveProperty(c => c.IsConnected, isPushCurrentValueAtFirst: true)
 				.Subscribe(OnConnect);
 
 			control
-				.ObserveProperty(c => c.License, isPushValue: true)
+				.ObserveProperty(c => c.License, isPushCurrentValueAtFirst: true)
 				.Select(lic => new service.Activator(lic))
 				.Subscribe(OnLicenseUpdate);
 
 			// The service button is enabled only when the UI is allowed and the service sits in a
 			// settled state, Running or Stopped; any pending transition disables it.
 			this
-				.ObserveProperty(vm => vm.IsUIAllowed, isPushValue: true)
-				.CombineLatest(control.ObserveProperty(c => c.Status, isPushValue: true), (allowed, st) => allowed && (st == ServiceControllerStatus.Running || st == ServiceControllerStatus.Stopped))
+				.ObserveProperty(vm => vm.IsUIAllowed, isPushCurrentValueAtFirst: true)
+				.CombineLatest(control.ObserveProperty(c => c.Status, isPushCurrentValueAtFirst: true), (allowed, st) => allowed && (st == ServiceControllerStatus.Running || st == ServiceControllerStatus.Stopped))
 				.Subscribe(x => IsServiceButtonEnabled = x);
 
 			// The leading stream only gates start: the selector ignores the connection flag, so
 			// after the first IsConnected value the total is always the sum of the three category
 			// counts.
-			portCount = control.ObserveProperty(c => c.IsConnected, isPushValue: true).Select(_ => true)
+			portCount = control.ObserveProperty(c => c.IsConnected, isPushCurrentValueAtFirst: true).Select(_ => true)
 				.CombineLatest(Categories[0].Ports.ToCountRoRxProp(), Categories[1].Ports.ToCountRoRxProp(), Categories[2].Ports.ToCountRoRxProp(),
 					(f, a, b, c) => f ? a + b + c : 0)
 				.ToReadOnlyReactiveProperty();
@@ -699,11 +699,11 @@ namespace sec.vm
 		public Dictionary<string, PortOpenMode> ListCOMPorts()
 		{
 			// COM1 to COM99 are assumed virtual; ports the service reports replace those entries,
-			// marked Physical, plus Virtual when the second value is true. Names compare
+			// marked Real, plus Virtual when the second value is true. Names compare
 			// case-insensitively.
 			var virt = comPortsRange.ToDictionary(x => x, x => PortOpenMode.Virtual, StringComparer.InvariantCultureIgnoreCase);
 			foreach (var pair in Control.Instance.GetPorts())
-				virt[pair.Item1] = pair.Item2 ? PortOpenMode.Physical | PortOpenMode.Virtual : PortOpenMode.Physical;
+				virt[pair.Item1] = pair.Item2 ? PortOpenMode.Real | PortOpenMode.Virtual : PortOpenMode.Real;
 			return virt;
 		}
 

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace sec.panes
+{
+	public partial class SearchPane : UserControl
+	{
+		public SearchPane()
+		{
+			InitializeComponent();
+		}
+	}
+}
