@@ -76,7 +76,7 @@ namespace sec.Tests
 			Assert.Equal("Virtual", (string)xml.Element("type"));
 			Assert.Equal("9600,N,8,1", (string)xml.Element("settings"));
 			Assert.Equal("512", (string)xml.Element("buffer").Attribute("max"));
-			Assert.Empty(xml.Attributes().Where(a => a.IsNamespaceDeclaration));
+			Assert.DoesNotContain(xml.Attributes(), a => a.IsNamespaceDeclaration);
 
 			var back = Xml.ParseAs<SerialPort>(xml);
 			Assert.Equal(("COM4", true, 512u), (back.ComPort, back.IsVirtual, back.Buffer));
