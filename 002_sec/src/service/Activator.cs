@@ -33,8 +33,9 @@ namespace sec.service
 
 		public override string ActivateOnline(string key)
 		{
+			// Activate re-reads the licence from the service when it succeeds.
 			var error = Control.Instance.Activate(key);
-			UpdateStatus();
+			license = Control.Instance.License;
 			return error ?? APE_OK;
 		}
 	}
