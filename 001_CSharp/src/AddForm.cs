@@ -262,12 +262,12 @@ namespace CSharp
 		}
 
 		/// <summary>
-		/// Only digit keys reach the box, so btnApply_Click can convert the text with
-		/// Convert.ToInt32.
+		/// Only digit keys and backspace reach the box, so btnApply_Click can convert the text
+		/// with Convert.ToInt32.
 		/// </summary>
 		private void editPort_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (!char.IsDigit(e.KeyChar))
+			if (!char.IsDigit(e.KeyChar) && e.KeyChar != '\b')
 			{
 				e.Handled = true;
 			}
@@ -275,7 +275,7 @@ namespace CSharp
 
 		private void connectionNetworkIncomePort_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (!char.IsDigit(e.KeyChar))
+			if (!char.IsDigit(e.KeyChar) && e.KeyChar != '\b')
 			{
 				e.Handled = true;
 			}
@@ -287,7 +287,7 @@ namespace CSharp
 		/// </summary>
 		private void editValue_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (isDigit && !char.IsDigit(e.KeyChar))
+			if (isDigit && !char.IsDigit(e.KeyChar) && e.KeyChar != '\b')
 			{
 				e.Handled = true;
 			}
@@ -464,11 +464,13 @@ namespace CSharp
 
 		/// <summary>
 		/// Stores editValue into the struct field for the current tag only. Switching tags without
-		/// pressing Set discards the typed text. Integer tags are parsed with Convert.ToInt32 and
-		/// string tags are stored as typed.
+		/// pressing Set discards the typed text. Integer tags are parsed with Convert.ToInt32, and
+		/// keep their staged value when the box is empty; string tags are stored as typed.
 		/// </summary>
 		private void btnSetParamValue_Click(object sender, EventArgs e)
 		{
+			if (isDigit && editValue.Text.Length == 0)
+				return;
 			if (string.Compare("port.settings", comboTag.Text, StringComparison.CurrentCulture) == 0)
 			{
 				m_connectionData.s_port_settings = editValue.Text;
@@ -676,7 +678,8 @@ namespace CSharp
 						sec_SetParam(newcontype, ref tag, ref val);
 					}
 				}
-				if (radioConnectionTypeServer.Checked || radioConnectionTypeUDP.Checked)
+				// An empty box sends no incoming port, as an empty host list sends no hosts.
+				if ((radioConnectionTypeServer.Checked || radioConnectionTypeUDP.Checked) && connectionNetworkIncomePort.Text.Length > 0)
 				{
 					tag = "network.incomeport.port";
 					// The text is digits only from KeyPress, so it carries no sign or letters.
@@ -763,6 +766,9 @@ namespace CSharp
 				sec_SetParam(newcontype, ref tag, ref val);
 				tag = "protocol.dynamic.enable";
 				val = m_connectionData.i_protocol_dynamic_enable;
+				sec_SetParam(newcontype, ref tag, ref val);
+				tag = "network.nagle.enable";
+				val = m_connectionData.i_network_nagle_enable;
 				sec_SetParam(newcontype, ref tag, ref val);
 				tag = "network.keepalive.enable";
 				val = m_connectionData.i_network_keepalive_enable;

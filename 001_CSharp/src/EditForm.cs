@@ -491,18 +491,18 @@ namespace CSharp
 			listHosts.Items.Clear();
 		}
 		/// <summary>
-		/// Swallows every key press whose character is not a digit.
+		/// Swallows every key press whose character is neither a digit nor backspace.
 		/// </summary>
 		private void editPort_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (!(Char.IsDigit(e.KeyChar)))
+			if (!(Char.IsDigit(e.KeyChar)) && e.KeyChar != '\b')
 			{
 				e.Handled = true;
 			}
 		}
 		private void connectionNetworkIncomePort_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (!(Char.IsDigit(e.KeyChar)))
+			if (!(Char.IsDigit(e.KeyChar)) && e.KeyChar != '\b')
 			{
 				e.Handled = true;
 			}
@@ -515,7 +515,7 @@ namespace CSharp
 		{
 			if (isDigit)
 			{
-				if (!(Char.IsDigit(e.KeyChar)))
+				if (!(Char.IsDigit(e.KeyChar)) && e.KeyChar != '\b')
 				{
 					e.Handled = true;
 				}
@@ -692,11 +692,12 @@ namespace CSharp
 		}
 		/// <summary>
 		/// The edit box value goes into m_connectionData only. Nothing reaches the library until
-		/// Apply, and Cancel discards it. For numeric tags, an empty box makes Convert.ToInt32
-		/// throw FormatException.
+		/// Apply, and Cancel discards it. For numeric tags, an empty box keeps the stored value.
 		/// </summary>
 		private void btnSetParamValue_Click(object sender, EventArgs e)
 		{
+			if(isDigit && editValue.Text.Length==0)
+				return;
 			if(string.Compare("port.settings",comboTag.Text,StringComparison.CurrentCulture)==0)
 			{
 				m_connectionData.s_port_settings=editValue.Text;
@@ -904,13 +905,11 @@ namespace CSharp
 				//Simply use its previous value 
 			}
 			// Only server and UDP connections listen on an incoming port; client connections never
-			// write it.
-			if(radioConnectionTypeServer.Checked | radioConnectionTypeUDP.Checked)
+			// write it. An empty box leaves the stored port as it was.
+			if((radioConnectionTypeServer.Checked | radioConnectionTypeUDP.Checked) && connectionNetworkIncomePort.Text.Length>0)
 			{
 				tag = "network.incomeport.port";
-				// The field must hold digits here. Convert.ToInt32 throws FormatException on an
-				// empty string, and that ends the handler before anything after this point is
-				// written.
+				// The field holds digits only, from KeyPress.
 				val = Convert.ToInt32(connectionNetworkIncomePort.Text);
 				bRet=sec_SetParam(id, ref tag , ref val);
 			}
@@ -990,6 +989,9 @@ namespace CSharp
 			bRet=sec_SetParam(id, ref tag , ref val);
 			tag = "protocol.dynamic.enable";
 			val = m_connectionData.i_protocol_dynamic_enable;
+			bRet=sec_SetParam(id, ref tag , ref val);
+			tag = "network.nagle.enable";
+			val = m_connectionData.i_network_nagle_enable;
 			bRet=sec_SetParam(id, ref tag , ref val);
 			tag = "network.keepalive.enable";
 			val = m_connectionData.i_network_keepalive_enable;

@@ -7,7 +7,7 @@
 // Codes that sec_GetLastError returns after a failed call:
 //   1 not connected to the service       2 unknown service host
 //   3 unknown connection id              4 tag never set, or not one of this connection type's
-//   5 unknown connection type            6 connection name or port name missing
+//   5 unknown connection type            6 connection name, port name or a server's port missing
 //   7 COM port held by another started connection
 using System;
 using System.Collections.Generic;
@@ -133,7 +133,7 @@ namespace SecStandIn
 
 		/// <summary>
 		/// Starts (or restarts with its new settings) a connection that has a name and a COM port
-		/// that no other started connection holds.
+		/// that no other started connection holds; a server also needs the port it listens on.
 		/// </summary>
 		static int Start(long id)
 		{
@@ -141,6 +141,7 @@ namespace SecStandIn
 			if (!connections.TryGetValue((int)id, out var conn)) return Fail(ERR_ID);
 			var port = conn.Text("port.name");
 			if (string.IsNullOrEmpty(conn.Text("name")) || string.IsNullOrEmpty(port)) return Fail(ERR_MISSING);
+			if (conn.Type == TYPE_SERVER && !conn.Params.ContainsKey("network.incomeport.port")) return Fail(ERR_MISSING);
 			if (connections.Values.Any(c => c != conn && c.Started && c.Text("port.name") == port)) return Fail(ERR_PORT_BUSY);
 			conn.Started = true;
 			return 1;

@@ -73,6 +73,13 @@ namespace CSharp.Tests
 			});
 		}
 
+		static object Param(int id, string tag)
+		{
+			object name = tag, val = 0;
+			Assert.True(MainForm.sec_GetParam(id, ref name, ref val));
+			return val;
+		}
+
 		[Fact]
 		public void StartShowsAnEmptyTreeAndAddedClientGetsItsFourLines()
 		{
@@ -100,9 +107,26 @@ namespace CSharp.Tests
 				Find<TextBox>(form, "connectionNetworkIncomePort").Text = "6000";
 				Find<RadioButton>(form, "radioConnectionProtocolTypeTelnet").Checked = true;
 				SetTag(form, "protocol.maxconnections.value", "3");
+				SetTag(form, "network.nagle.enable", "1");
 			});
 
 			Assert.Equal(new[] { "COM1 Virtual Created", "TELNET Server 6000 Listening", "Active connections: 0 / 3", "Sent: 0 bytes / Received: 0 bytes" }, Lines("Server_COM1"));
+			Assert.Equal(1, Param(IdOf("Server_COM1"), "network.nagle.enable"));
+		}
+
+		[Fact]
+		public void AddWithAnEmptyIncomingPortOrValueSendsTheRestAndStarts()
+		{
+			Add(form =>
+			{
+				Find<RadioButton>(form, "radioConnectionTypeUDP").Checked = true;
+				Find<TextBox>(form, "connectionNetworkIncomePort").Text = "";
+				SetTag(form, "network.keepalive.timeout", "");
+			});
+
+			Assert.Empty(Log.Items);
+			Assert.Equal("COM1 Real 9600,N,8,1", Lines("UDP client_COM1")[0]);
+			Assert.Equal(7000, Param(IdOf("UDP client_COM1"), "network.keepalive.timeout"));
 		}
 
 		[Fact]
@@ -162,15 +186,19 @@ namespace CSharp.Tests
 			Assert.Equal("9000", Find<TextBox>(edit, "editValue").Text);
 
 			Find<TextBox>(edit, "connectionName").Text = "renamed";
+			Find<TextBox>(edit, "connectionNetworkIncomePort").Text = "";
+			SetTag(edit, "protocol.maxconnections.value", "");
 			SetTag(edit, "protocol.maxconnections.value", "7");
+			SetTag(edit, "network.nagle.enable", "1");
 			Find<Button>(edit, "btnApply").PerformClick();
 			Assert.Equal(DialogResult.OK, edit.DialogResult);
 			main.RefreshTree();
 
 			Assert.Equal(new[] { "renamed" }, Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
-			object tag = "protocol.maxconnections.value", val = 0;
-			Assert.True(MainForm.sec_GetParam(IdOf("renamed"), ref tag, ref val));
-			Assert.Equal(7, val);
+			var id = IdOf("renamed");
+			Assert.Equal(7, Param(id, "protocol.maxconnections.value"));
+			Assert.Equal(1, Param(id, "network.nagle.enable"));
+			Assert.Equal(5001, Param(id, "network.incomeport.port"));
 			Assert.Empty(Log.Items);
 		}
 
