@@ -172,6 +172,18 @@ namespace sec.Tests
 		}
 
 		[Fact]
+		public void InfoViewCountsConnectionsByMode()
+		{
+			var server = new Connection { Mode = Mode.Server };
+			server.Peers.Add(new Peer { Key = "1" });
+			Assert.Equal("1 / 25", new InfoVM(server).Connections.Value);
+
+			var slave = new Connection { Mode = Mode.ModbusSlave };
+			slave.Peers.Add(new Peer { Key = "1" });
+			Assert.Equal("1", new InfoVM(slave).Connections.Value);
+		}
+
+		[Fact]
 		public void LocaliseNetStatusTranslatesTheServicesWordsOnly()
 		{
 			Assert.Equal("listening", InfoVM.LocaliseNetStatus(Connection.ST_LISTEN));

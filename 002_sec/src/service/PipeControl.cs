@@ -27,13 +27,18 @@ namespace sec.service
         {
             timer.Elapsed += Timer_Elapsed;
             timer.Start();
-            UpdateServiceStatus(new ServiceController("sec_service"));
+            using (var service = new ServiceController("sec_service"))
+                UpdateServiceStatus(service);
             UpdateConnsStatus();
         }
 
         private void Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            Application.Current?.Dispatcher?.InvokeAsync(() => UpdateServiceStatus(new ServiceController("sec_service")));
+            Application.Current?.Dispatcher?.InvokeAsync(() =>
+            {
+                using (var service = new ServiceController("sec_service"))
+                    UpdateServiceStatus(service);
+            });
         }
 
         private bool mt;
@@ -161,15 +166,21 @@ namespace sec.service
         {
             try
             {
-                var service = new ServiceController("sec_service");
-                tryAction(service);
-                UpdateServiceStatus(service);
+                using (var service = new ServiceController("sec_service"))
+                {
+                    tryAction(service);
+                    UpdateServiceStatus(service);
+                }
             }
             catch (InvalidOperationException e)
             {
                 if (e.InnerException is System.ComponentModel.Win32Exception be && be.NativeErrorCode == 0x5)
                 {
                     App.Restart(restartArg);
+                }
+                else
+                {
+                    Alert.Notify(e.Message, MessageBoxImage.Error);
                 }
             }
         }

@@ -58,8 +58,8 @@ namespace sec.vm
 
             IObservable<string> connections = null;
             // The format depends on the mode. SERVER gives peers against the protocol limit, e.g.
-            // "3 / 10". CLIENT gives the status connection count against the peer count. UDP gives
-            // the peer count alone.
+            // "3 / 10". CLIENT gives the status connection count against the peer count. UDP, and
+            // any other mode, gives the peer count alone.
             switch( Model.Mode )
             {
             case Mode.Server:
@@ -72,6 +72,7 @@ namespace sec.vm
                 connections = HostCount.Select( x => x.ToString() );
                 break;
             default:
+                connections = HostCount.Select( x => x.ToString() );
                 break;
             }
             // A non-empty network status is localised and appended, e.g. "3 / 10 (" + listen text

@@ -92,8 +92,16 @@ namespace sec.vm
             if( dlg.ShowDialog() != true )
                 return;
 
-            // An existing file at the chosen path is overwritten.
-            File.WriteAllLines( dlg.FileName, Log );
+            // An existing file at the chosen path is overwritten. A file that can't be written is
+            // reported, and the log stays as it is.
+            try
+            {
+                File.WriteAllLines( dlg.FileName, Log );
+            }
+            catch( Exception e ) when( e is IOException || e is UnauthorizedAccessException )
+            {
+                Alert.Notify( e.Message, MessageBoxImage.Error );
+            }
         }
 
         private void ClearLog()
@@ -139,15 +147,17 @@ namespace sec.vm
             }
         }
 
-        private async void ReadPipe()
+        private async Task ReadPipe()
         {
             var token = canceller.Token;
 
             while( !token.IsCancellationRequested )
             {
                 // A fresh client is made per attempt. A failed or timed-out 1000 ms connect is
-                // disposed, and the loop retries at once.
+                // disposed, and the loop retries at once. Dispose closes the pipe, which ends a
+                // pending read.
                 using( var pipe = new NamedPipeClientStream( ".", "SEC_PIPE_LOG", PipeDirection.InOut, PipeOptions.WriteThrough | PipeOptions.Asynchronous ) )
+                using( token.Register( pipe.Dispose ) )
                 {
                     try
                     {
@@ -213,7 +223,8 @@ namespace sec.vm
 
         public void Dispose()
         {
-            // The pipe loops stop at their next cancellation check.
+            // The pipe loops stop at their next cancellation check, or when the closed pipe ends
+            // a pending read.
             canceller.Cancel();
         }
     }

@@ -748,7 +748,8 @@ namespace sec.vm
 		/// </summary>
 		public void DiscardEdit(Connection port)
 		{
-			// The default pane is shown first, which also clears selected.
+			// The default pane is shown first, which also clears selected; a saved port, still
+			// selected in the list, gets it back with its info pane.
 			ShowDefaultPane();
 
 			var targetList = Categories[(int)port.Mode].Ports;
@@ -762,7 +763,10 @@ namespace sec.vm
 					targetList.Remove(editedPort);
 				}
 				else
+				{
+					selected = editedPort;
 					ShowInfoPane(editedPort.InfoVM);
+				}
 			}
 		}
 
