@@ -54,16 +54,16 @@ namespace sec.model
 			}
 		}
 
-		bool isCreated;
-		public bool IsCreated
+		bool isNew;
+		public bool IsNew
 		{
-			get => isCreated;
+			get => isNew;
 			set
 			{
-				if (isCreated != value)
+				if (isNew != value)
 				{
-					isCreated = value;
-					RaisePropertyChanged(PropertyChangeArgs.IsCreated);
+					isNew = value;
+					RaisePropertyChanged(PropertyChangeArgs.IsNew);
 				}
 			}
 		}

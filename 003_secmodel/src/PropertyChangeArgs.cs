@@ -24,7 +24,7 @@ namespace sec.model
 
         internal static readonly PropertyChangedEventArgs IsConnected = new PropertyChangedEventArgs(nameof(IsConnected));
 
-        internal static readonly PropertyChangedEventArgs IsCreated = new PropertyChangedEventArgs(nameof(IsCreated));
+        internal static readonly PropertyChangedEventArgs IsNew = new PropertyChangedEventArgs(nameof(IsNew));
 
         internal static readonly PropertyChangedEventArgs IsPaused = new PropertyChangedEventArgs(nameof(IsPaused));
 

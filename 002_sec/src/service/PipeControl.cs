@@ -259,7 +259,7 @@ namespace sec.service
         {
             var xml = WriteXmlExtensions.WriteXml(conn);
             (string type, XElement data) res;
-            if (!conn.IsCreated)
+            if (!conn.IsNew)
             {
                 res = SendRequest("UPDATE", xml, Xml.ApplyTo(oldName ?? conn.Name));
             }
@@ -274,7 +274,7 @@ namespace sec.service
                     {
                         Connections.Add(conn);
                     }
-                    conn.IsCreated = false;
+                    conn.IsNew = false;
                     return null;
 
                 case "ERROR":

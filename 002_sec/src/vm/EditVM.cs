@@ -63,7 +63,7 @@ namespace sec.vm
         public Connection Model { get; }
         public Mode Mode => Model.Mode;
         public string Header => Mode == Mode.Client ? Resources.Edit_Header_Client : Mode == Mode.Server ? Resources.Edit_Header_Server : Resources.Edit_Header_Udp;
-        public string SaveButtonText => Model.IsCreated ? Resources.Edit_Button_Create : Resources.Edit_Button_Save;
+        public string SaveButtonText => Model.IsNew ? Resources.Edit_Button_Create : Resources.Edit_Button_Save;
         public bool HasNetworkPort => Mode != Mode.Client;
         public string NetworkPortLabel => Mode == Mode.Udp ? Resources.Edit_Net_UdpPort : Resources.Edit_Net_TcpPort;
         public bool HasRemoteHosts => Mode != Mode.Server;

@@ -389,7 +389,7 @@ namespace sec.vm
 
 			var server = new Connection
 			{
-				IsCreated = true,
+				IsNew = true,
 				Mode = Mode.Server,
 				Net = new Net { Port = port, },
 				Proto = new Proto { MaxConns = Proto.XmlMaxConns.One, },
@@ -398,7 +398,7 @@ namespace sec.vm
 
 			var client = new Connection
 			{
-				IsCreated = true,
+				IsNew = true,
 				Mode = Mode.Client,
 			};
 			client.Net.Hosts.Add(new Host
@@ -439,7 +439,7 @@ namespace sec.vm
 			var freeCOM = GetFreeComPorts().Concat(new [] { invalid }).First();
 
 			SetComPort(conn, freeCOM.Key, ((PortOpenMode)freeCOM.Value).HasFlag(PortOpenMode.Virtual));
-			conn.IsCreated = true;
+			conn.IsNew = true;
 
 			var port = AddPortConnection(conn);
 			port.IsSelected = true;
@@ -588,7 +588,7 @@ namespace sec.vm
 				{
 					// Newly created connections open in the editor; saved ones open in the info
 					// pane.
-					if (port.Model.IsCreated)
+					if (port.Model.IsNew)
 						ShowEditPane(port.Model);
 					else
 						ShowInfoPane(selected.InfoVM);
@@ -758,7 +758,7 @@ namespace sec.vm
 			{
 				// An unsaved new connection is removed from the list entirely; an existing one
 				// returns to its info pane.
-				if (port.IsCreated)
+				if (port.IsNew)
 				{
 					targetList.Remove(editedPort);
 				}
