@@ -328,7 +328,7 @@ namespace sec.model
 			set => IsVirtual = value == "Virtual";
 		}
 		[XmlElement("settings")]
-		public string String
+		public string Settings
 		{
 			get
 			{

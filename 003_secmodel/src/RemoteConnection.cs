@@ -37,6 +37,6 @@ namespace sec.model
 		/// Virtual ports show only the name; real ones show the settings string with a space after
 		/// each comma.
 		/// </summary>
-		public string PortInfo => Port.ComPort + ": " + (Port.IsVirtual ? "Virtual" : Port.String.Replace(",", ", "));
+		public string PortInfo => Port.ComPort + ": " + (Port.IsVirtual ? "Virtual" : Port.Settings.Replace(",", ", "));
 	}
 }

@@ -58,13 +58,13 @@ namespace sec.Tests
 		[Fact]
 		public void SerialSettingsStringReadsAndWritesEveryPart()
 		{
-			var port = new SerialPort { String = "19200,E,7,1.5,X" };
+			var port = new SerialPort { Settings = "19200,E,7,1.5,X" };
 			Assert.Equal((19200, Parity.Even, 7, Stopbits.OneAndHalf, FlowControl.XonXoff),
 				(port.Baudrate, port.Parity, port.Databits, port.Stopbits, port.FlowControl));
-			Assert.Equal("19200,E,7,1.5,X", port.String);
+			Assert.Equal("19200,E,7,1.5,X", port.Settings);
 
-			port.String = "9600,N,8,2,P";
-			Assert.Equal("9600,N,8,2,P", port.String);
+			port.Settings = "9600,N,8,2,P";
+			Assert.Equal("9600,N,8,2,P", port.Settings);
 			Assert.Equal((Parity.None, Stopbits.Two, FlowControl.Hardware), (port.Parity, port.Stopbits, port.FlowControl));
 		}
 

@@ -22,7 +22,7 @@ namespace sec.Tests
 				Name = "conn_" + mode,
 				Mode = mode,
 				IsPaused = true,
-				Port = new SerialPort { ComPort = "COM7", IsVirtual = true, String = "57600,O,7,2,X", EmulateBaudrate = true, Buffer = 4096 },
+				Port = new SerialPort { ComPort = "COM7", IsVirtual = true, Settings = "57600,O,7,2,X", EmulateBaudrate = true, Buffer = 4096 },
 				Packets = new PacketsDetection { PauseMs = 10, WaitMs = 20, Size = 30, Char = 13 },
 				Proto = new Proto { IsTelnet = true, LateOpen = true, Paired = false, Dynamic = false, MaxConns = 3, Access = new Access { Read = 1, Write = 2 },
 					Reconnect = new Timeout { Enable = 0, Millisec = 700 }, Lines = new SignalLines { DTR = 0, RTS = 1, CD = 0 } },
@@ -44,7 +44,7 @@ namespace sec.Tests
 		/// Every field that WriteXml writes, as one comparable text.
 		/// </summary>
 		static string Fields(Connection c) => string.Join("|",
-			c.Name, c.Mode, c.IsPaused, c.Port.ComPort, c.Port.IsVirtual, c.Port.String, (bool)c.Port.EmulateBaudrate, c.Port.Buffer,
+			c.Name, c.Mode, c.IsPaused, c.Port.ComPort, c.Port.IsVirtual, c.Port.Settings, (bool)c.Port.EmulateBaudrate, c.Port.Buffer,
 			c.Packets.PauseMs, c.Packets.WaitMs, c.Packets.Size, c.Packets.Char,
 			c.Proto.IsTelnet, (bool)c.Proto.LateOpen, (bool)c.Proto.Paired, (bool)c.Proto.Dynamic, (uint)c.Proto.MaxConns, c.Proto.Access.Read, c.Proto.Access.Write,
 			c.Proto.Reconnect.Enable, c.Proto.Reconnect.Millisec, c.Proto.Lines.DTR, c.Proto.Lines.RTS, c.Proto.Lines.CD,
