@@ -426,7 +426,7 @@ namespace sec.model
 	{
 		[XmlIgnore]
 		public bool IsTelnet { get; set; } = false;
-		public uint ActualLimit => (uint)(IsTelnet ? (XmlMaxConns)1u : MaxConns);
+		public uint ActualLimit => IsTelnet ? XmlMaxConns.One : MaxConns;
 		[XmlElement("type")]
 		public string Type
 		{
