@@ -41,25 +41,25 @@ namespace sec.service
             });
         }
 
-        private bool mt;
+        private bool isConnected;
         public bool IsConnected
         {
-            get { return mt; }
+            get { return isConnected; }
             private set
             {
-                if (mt == value) return;
-                mt = value;
+                if (isConnected == value) return;
+                isConnected = value;
                 OnPropertyChanged(nameof(IsConnected));
             }
         }
-        private ServiceControllerStatus mu;
+        private ServiceControllerStatus status;
         public ServiceControllerStatus Status
         {
-            get { return mu; }
+            get { return status; }
             private set
             {
-                if (mu == value) return;
-                mu = value;
+                if (status == value) return;
+                status = value;
                 OnPropertyChanged(nameof(Status));
             }
         }
@@ -73,14 +73,14 @@ namespace sec.service
             }
             return License;
         }
-        private License mv;
+        private License license;
         public License License
         {
-            get { return mv; }
+            get { return license; }
             private set
             {
-                if (EqualityComparer<License>.Default.Equals(mv, value)) return;
-                mv = value;
+                if (EqualityComparer<License>.Default.Equals(license, value)) return;
+                license = value;
                 OnPropertyChanged(nameof(License));
             }
         }
@@ -174,7 +174,7 @@ namespace sec.service
             }
             catch (InvalidOperationException e)
             {
-                if (e.InnerException is System.ComponentModel.Win32Exception be && be.NativeErrorCode == 0x5)
+                if (e.InnerException is System.ComponentModel.Win32Exception win32 && win32.NativeErrorCode == 0x5)
                 {
                     App.Restart(restartArg);
                 }
