@@ -46,7 +46,7 @@ namespace sec.service
 
         private static PacketsDetection ReadPackets(IEnumerable<XElement> elements)
         {
-            var vm = new PacketsDetection();
+            var packets = new PacketsDetection();
             foreach (var send_mode in elements)
             {
                 XAttribute param = send_mode.Attribute("param");
@@ -54,23 +54,23 @@ namespace sec.service
                 switch (mode)
                 {
                     case 1:
-                        vm.PauseMs = (uint?)param;
+                        packets.PauseMs = (uint?)param;
                         break;
 
                     case 2:
-                        vm.WaitMs = (uint?)param;
+                        packets.WaitMs = (uint?)param;
                         break;
 
                     case 3:
-                        vm.Size = (uint?)param;
+                        packets.Size = (uint?)param;
                         break;
 
                     case 4:
-                        vm.Char = (byte?)(int?)param;
+                        packets.Char = (byte?)(int?)param;
                         break;
                 }
             }
-            return vm;
+            return packets;
         }
 
         private static System.Globalization.CultureInfo en_GB = System.Globalization.CultureInfo.CreateSpecificCulture("en-GB");
@@ -88,7 +88,7 @@ namespace sec.service
                 @this.BytesSent = (long?)x.Attribute("sent") ?? 0;
             });
 
-            @this.Peers.MergeXml(p => p.Key, status.Elements("remotehost"), nq, (p, x) =>
+            @this.Peers.MergeXml(p => p.Key, status.Elements("remotehost"), PeerKey, (p, x) =>
             {
                 var state = x.ParseAs<Peer.PeerState>();
                 if (@this.IsPaused || @this.Mode == Mode.Client && state.State != 1)
@@ -106,7 +106,7 @@ namespace sec.service
                 p.State = state;
 
                 if (p.Key == null)
-                    p.Key = nq(x);
+                    p.Key = PeerKey(x);
             });
 
             if (TryParseAs<sec.model.status.Network>(status.Element("serverstate"), out sec.model.status.Network net_state))
@@ -131,7 +131,7 @@ namespace sec.service
             CD = (int)xml.Attribute("dcd"),
         };
 
-        internal static string nq(XElement h)
+        internal static string PeerKey(XElement h)
         {
             string id = (string)h.Attribute("id");
             if (id != null) { return id; }
