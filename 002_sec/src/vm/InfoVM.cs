@@ -54,7 +54,7 @@ namespace sec.vm
 
             HostCount = Property( Model.Peers.ToCountRoRxProp() );
             // The mode-specific label is followed by the count, such as the label then " (3)".
-            ActiveHosts = Property( Model.Peers.ToCountRoRxProp().Select( c => $"{fq()} ({c})" ) );
+            ActiveHosts = Property( Model.Peers.ToCountRoRxProp().Select( c => $"{HostsLabel()} ({c})" ) );
 
             IObservable<string> connections = null;
             // The format depends on the mode. SERVER gives peers against the protocol limit, e.g.
@@ -137,7 +137,7 @@ namespace sec.vm
         public ReadOnlyReactiveProperty<string> Protocol { get; }
         public ReadOnlyReactiveProperty<ushort> NetworkPort { get; }
 
-        public Visibility DisconnnectButtonVisibility => Model.Mode == Mode.Udp ? Visibility.Collapsed : Visibility.Visible;
+        public Visibility DisconnectButtonVisibility => Model.Mode == Mode.Udp ? Visibility.Collapsed : Visibility.Visible;
         public ReadOnlyReactiveProperty<string> Connections { get; }
         public ReadOnlyReactiveProperty<string> Encryption { get; }
         public ReadOnlyReactiveProperty<string> Authorization { get; }
@@ -262,7 +262,7 @@ namespace sec.vm
         /// <summary>
         /// Any mode other than CLIENT or SERVER gets the UDP label.
         /// </summary>
-        private string fq() =>
+        private string HostsLabel() =>
             Model.Mode == Mode.Client ?
                 Properties.Resources.Info_Hosts_Client :
                 ( Model.Mode == Mode.Server ?
