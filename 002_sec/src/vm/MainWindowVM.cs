@@ -394,7 +394,7 @@ namespace sec.vm
 				Net = new Net { Port = port, },
 				Proto = new Proto { MaxConns = Proto.XmlMaxConns.One, },
 			};
-			SetComPort(server, comList[0].Key, ((PortOpenMode)comList[0].Value).HasFlag(PortOpenMode.Virtual));
+			SetComPort(server, comList[0].Key, comList[0].Value.HasFlag(PortOpenMode.Virtual));
 
 			var client = new Connection
 			{
@@ -406,7 +406,7 @@ namespace sec.vm
 				Name = "localhost",
 				Port = port,
 			});
-			SetComPort(client, comList[1].Key, ((PortOpenMode)comList[1].Value).HasFlag(PortOpenMode.Virtual));
+			SetComPort(client, comList[1].Key, comList[1].Value.HasFlag(PortOpenMode.Virtual));
 
 			// save to service control
 			string error = Control.Instance.SaveConnection(server) ?? Control.Instance.SaveConnection(client);
@@ -419,7 +419,7 @@ namespace sec.vm
 			conn.Port.ComPort = comPort;
 			conn.Port.IsVirtual = isVirtual;
 			// Example: a Server connection on COM3 gets the server prefix followed by "COM3".
-			conn.Name = Mode_GetPeefix.GetPrefix(conn.Mode) + comPort;
+			conn.Name = Mode_GetPrefix.GetPrefix(conn.Mode) + comPort;
 
 			return conn;
 		}
@@ -438,7 +438,7 @@ namespace sec.vm
 			var invalid = new KeyValuePair<string, PortOpenMode>("COM", PortOpenMode.Virtual);
 			var freeCOM = GetFreeComPorts().Concat(new [] { invalid }).First();
 
-			SetComPort(conn, freeCOM.Key, ((PortOpenMode)freeCOM.Value).HasFlag(PortOpenMode.Virtual));
+			SetComPort(conn, freeCOM.Key, freeCOM.Value.HasFlag(PortOpenMode.Virtual));
 			conn.IsNew = true;
 
 			var port = AddPortConnection(conn);

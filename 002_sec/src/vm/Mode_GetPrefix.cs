@@ -2,7 +2,7 @@ using sec.model;
 
 namespace sec.vm
 {
-	public static class Mode_GetPeefix
+	public static class Mode_GetPrefix
 	{
 		/// <summary>
 		/// The start of a new connection's name, such as "Server_" before "COM3"; made of valid name
