@@ -347,11 +347,9 @@ namespace CSharp
 			{
 				editValue.Text = m_connectionData.i_protocol_reconnect_timeout.ToString();
 			}
-			// The tag name differs from the field name. The tag is what the library receives, and
-			// the field is i_protocol_portisopen_enable.
 			if (string.Compare("protocol.portopencondition.enable", comboTag.Text, StringComparison.CurrentCulture) == 0)
 			{
-				editValue.Text = m_connectionData.i_protocol_portisopen_enable.ToString();
+				editValue.Text = m_connectionData.i_protocol_portopencondition_enable.ToString();
 			}
 			if (string.Compare("protocol.maxconnections.value", comboTag.Text, StringComparison.CurrentCulture) == 0)
 			{
@@ -515,11 +513,9 @@ namespace CSharp
 			{
 				m_connectionData.i_protocol_reconnect_timeout = Convert.ToInt32(editValue.Text);
 			}
-			// The tag is portopencondition, but the field is i_protocol_portisopen_enable,
-			// matching the read side above.
 			if (string.Compare("protocol.portopencondition.enable", comboTag.Text, StringComparison.CurrentCulture) == 0)
 			{
-				m_connectionData.i_protocol_portisopen_enable = Convert.ToInt32(editValue.Text);
+				m_connectionData.i_protocol_portopencondition_enable = Convert.ToInt32(editValue.Text);
 			}
 			if (string.Compare("protocol.maxconnections.value", comboTag.Text, StringComparison.CurrentCulture) == 0)
 			{
@@ -747,7 +743,7 @@ namespace CSharp
 				val = m_connectionData.i_protocol_paired_enable;
 				sec_SetParam(newcontype, ref tag, ref val);
 				tag = "protocol.portopencondition.enable";
-				val = m_connectionData.i_protocol_portisopen_enable;
+				val = m_connectionData.i_protocol_portopencondition_enable;
 				sec_SetParam(newcontype, ref tag, ref val);
 				tag = "protocol.reconnect.enable";
 				val = m_connectionData.i_protocol_reconnect_enable;

@@ -340,10 +340,8 @@ namespace CSharp
     		if (sec_GetParam(id, ref tag, ref val))
 				m_connectionData.i_protocol_reconnect_timeout=(Int32)val;
 			tag = "protocol.portopencondition.enable";
-    		// The tag "protocol.portopencondition.enable" fills the field
-    		// i_protocol_portisopen_enable, and btnApply_Click writes the same pair back.
     		if (sec_GetParam(id, ref tag, ref val))
-				m_connectionData.i_protocol_portisopen_enable=(Int32)val;
+				m_connectionData.i_protocol_portopencondition_enable=(Int32)val;
 			tag = "protocol.maxconnections.value";
     		if (sec_GetParam(id, ref tag, ref val))
 				m_connectionData.i_protocol_maxconnections_value=(Int32)val;
@@ -580,7 +578,7 @@ namespace CSharp
 			}
 			if(string.Compare("protocol.portopencondition.enable",comboTag.Text,StringComparison.CurrentCulture)==0)
 			{
-				editValue.Text=m_connectionData.i_protocol_portisopen_enable.ToString();
+				editValue.Text=m_connectionData.i_protocol_portopencondition_enable.ToString();
 			}
 			if(string.Compare("protocol.maxconnections.value",comboTag.Text,StringComparison.CurrentCulture)==0)
 			{
@@ -744,7 +742,7 @@ namespace CSharp
 			}
 			if(string.Compare("protocol.portopencondition.enable",comboTag.Text,StringComparison.CurrentCulture)==0)
 			{
-				m_connectionData.i_protocol_portisopen_enable=Convert.ToInt32(editValue.Text);
+				m_connectionData.i_protocol_portopencondition_enable=Convert.ToInt32(editValue.Text);
 			}
 			if(string.Compare("protocol.maxconnections.value",comboTag.Text,StringComparison.CurrentCulture)==0)
 			{
@@ -970,7 +968,7 @@ namespace CSharp
 			val = m_connectionData.i_protocol_paired_enable;
 			bRet=sec_SetParam(id, ref tag , ref val);
 			tag = "protocol.portopencondition.enable";
-			val = m_connectionData.i_protocol_portisopen_enable;
+			val = m_connectionData.i_protocol_portopencondition_enable;
 			bRet=sec_SetParam(id, ref tag , ref val);
 			tag = "protocol.reconnect.enable";
 			val = m_connectionData.i_protocol_reconnect_enable;

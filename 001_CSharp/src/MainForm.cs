@@ -37,7 +37,7 @@ namespace CSharp
             public int i_protocol_telnet_dcd;
             public int i_protocol_reconnect_enable;
             public int i_protocol_reconnect_timeout;
-            public int i_protocol_portisopen_enable;
+            public int i_protocol_portopencondition_enable;
             public int i_protocol_maxconnections_value;
             public int i_protocol_dynamic_enable;
             public int i_network_nagle_enable;
@@ -634,7 +634,7 @@ namespace CSharp
             m_connectionData.i_protocol_telnet_dcd = 0;
             m_connectionData.i_protocol_reconnect_enable = 1;
             m_connectionData.i_protocol_reconnect_timeout = 5000;
-            m_connectionData.i_protocol_portisopen_enable = 0;
+            m_connectionData.i_protocol_portopencondition_enable = 0;
             // This 25 is the maximum shown on the "Active connections: n / 25" line for servers
             // left at the default.
             m_connectionData.i_protocol_maxconnections_value = 25;
