@@ -635,7 +635,7 @@ namespace CSharp
 		{
 			// This stays -1 only if no type radio is checked. Load always checks one.
 			int iContype = -1;
-			int newcontype = -1;
+			int newConnectionId = -1;
 			if (radioConnectionTypeClient.Checked)
 			{
 				iContype = 1;
@@ -648,8 +648,8 @@ namespace CSharp
 			{
 				iContype = 2;
 			}
-			// newcontype receives the id of the new connection, and every later call addresses it.
-			if (sec_CreateConnection((CONNECTION_TYPE)iContype, ref newcontype))
+			// The id of the new connection comes back here, and every later call addresses it.
+			if (sec_CreateConnection((CONNECTION_TYPE)iContype, ref newConnectionId))
 			{
 				// tag and val are reused for every call. Each assignment reboxes the value, so
 				// each sec_SetParam receives a fresh VARIANT of the matching type.
@@ -657,21 +657,21 @@ namespace CSharp
 				object val = 0;
 				tag = "name";
 				val = connectionName.Text;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "port.name";
 				val = connectionPortName.Text;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				if (connectionPortType.Checked)
 				{
 					tag = "port.type";
 					val = "Virtual";
-					sec_SetParam(newcontype, ref tag, ref val);
+					sec_SetParam(newConnectionId, ref tag, ref val);
 					if (connectionPortStrictedEnable.Checked)
 					{
 						tag = "port.stricted.enable";
 						// Sent as an int, giving a VT_I4 VARIANT rather than a bool.
 						val = 1;
-						sec_SetParam(newcontype, ref tag, ref val);
+						sec_SetParam(newConnectionId, ref tag, ref val);
 					}
 				}
 				// An empty box sends no incoming port, as an empty host list sends no hosts.
@@ -681,7 +681,7 @@ namespace CSharp
 					// The text is digits only from KeyPress, so it carries no sign or letters.
 					// Convert.ToInt32 still throws OverflowException above 2147483647.
 					val = Convert.ToInt32(connectionNetworkIncomePort.Text);
-					sec_SetParam(newcontype, ref tag, ref val);
+					sec_SetParam(newConnectionId, ref tag, ref val);
 				}
 				if (radioConnectionTypeClient.Checked || radioConnectionTypeUDP.Checked)
 				{
@@ -703,142 +703,142 @@ namespace CSharp
 						}
 						tag = "network.host";
 						val = networkhosts;
-						sec_SetParam(newcontype, ref tag, ref val);
+						sec_SetParam(newConnectionId, ref tag, ref val);
 					}
 				}
 				if (radioConnectionProtocolTypeRAW.Checked)
 				{
 					tag = "protocol.type";
 					val = "RAW";
-					sec_SetParam(newcontype, ref tag, ref val);
+					sec_SetParam(newConnectionId, ref tag, ref val);
 				}
 				if (radioConnectionProtocolTypeTelnet.Checked)
 				{
 					tag = "protocol.type";
 					val = "TELNET";
-					sec_SetParam(newcontype, ref tag, ref val);
+					sec_SetParam(newConnectionId, ref tag, ref val);
 				}
 
 				// Every advanced setting is sent whether or not the user changed it. Untouched
 				// tags carry the values set by ResetConnectionStruct in Load.
 				tag = "port.sendmode.mode";
 				val = m_connectionData.i_port_sendmode_mode;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "port.sendmode.param";
 				val = m_connectionData.i_port_sendmode_param;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "port.settings";
 				val = m_connectionData.s_port_settings;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.access.read";
 				val = m_connectionData.i_protocol_access_read;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.access.write";
 				val = m_connectionData.i_protocol_access_write;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.maxconnections.value";
 				val = m_connectionData.i_protocol_maxconnections_value;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.paired.enable";
 				val = m_connectionData.i_protocol_paired_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.portopencondition.enable";
 				val = m_connectionData.i_protocol_portopencondition_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.reconnect.enable";
 				val = m_connectionData.i_protocol_reconnect_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.reconnect.timeout";
 				val = m_connectionData.i_protocol_reconnect_timeout;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.telnet.dtr";
 				val = m_connectionData.i_protocol_telnet_dtr;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.telnet.rts";
 				val = m_connectionData.i_protocol_telnet_rts;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.telnet.dcd";
 				val = m_connectionData.i_protocol_telnet_dcd;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "protocol.dynamic.enable";
 				val = m_connectionData.i_protocol_dynamic_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "network.nagle.enable";
 				val = m_connectionData.i_network_nagle_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "network.keepalive.enable";
 				val = m_connectionData.i_network_keepalive_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "network.keepalive.noreply";
 				val = m_connectionData.i_network_keepalive_noreply;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "network.keepalive.timeout";
 				val = m_connectionData.i_network_keepalive_timeout;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "network.break.enable";
 				val = m_connectionData.i_network_break_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "network.break.timeout";
 				val = m_connectionData.i_network_break_timeout;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "security.auth.enable";
 				val = m_connectionData.i_security_auth_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "security.auth.dll";
 				val = m_connectionData.s_security_auth_dll;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "security.auth.pwd";
 				val = m_connectionData.s_security_auth_pwd;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "security.crypt.enable";
 				val = m_connectionData.i_security_crypt_enable;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "security.crypt.dll";
 				val = m_connectionData.s_security_crypt_dll;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "proxy.dns";
 				val = m_connectionData.i_proxy_dns;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "proxy.host.port";
 				val = m_connectionData.i_proxy_host_port;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "proxy.type";
 				val = m_connectionData.s_proxy_type;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "proxy.host.name";
 				val = m_connectionData.s_proxy_host_name;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "proxy.auth.user";
 				val = m_connectionData.s_proxy_auth_user;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "proxy.auth.pwd";
 				val = m_connectionData.s_proxy_auth_pwd;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "ctrlsconn.dcd";
 				val = m_connectionData.i_ctrlsconn_dcd;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "ctrlsconn.dtr";
 				val = m_connectionData.i_ctrlsconn_dtr;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "ctrlsconn.rts";
 				val = m_connectionData.i_ctrlsconn_rts;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "ctrldisconn.dcd";
 				val = m_connectionData.i_ctrldisconn_dcd;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "ctrldisconn.dtr";
 				val = m_connectionData.i_ctrldisconn_dtr;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 				tag = "ctrldisconn.rts";
 				val = m_connectionData.i_ctrldisconn_rts;
-				sec_SetParam(newcontype, ref tag, ref val);
+				sec_SetParam(newConnectionId, ref tag, ref val);
 
 				// The service is started only after all parameters are set, so it starts with the
 				// final configuration.
-				if (!sec_AddConnectionService(newcontype))
+				if (!sec_AddConnectionService(newConnectionId))
 				{
 					mf.ShowError("sec_AddConnectionService");
-					sec_DeleteConnection(newcontype);
+					sec_DeleteConnection(newConnectionId);
 				}
 			}
 			else
