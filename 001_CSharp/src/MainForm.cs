@@ -180,11 +180,11 @@ namespace CSharp
                 {
                     object[] list = (object[])conn;
 
-                    for (int i = 0; i < ((object[])list).Count(); i++)
+                    for (int i = 0; i < list.Count(); i++)
                     {
                         // Unboxing needs each entry to be a boxed Int32. Any other numeric type
                         // throws InvalidCastException.
-                        Int32 id = (Int32)((object[])list)[i];
+                        Int32 id = (Int32)list[i];
 
                         String name = "";
                         Object val = 0;
@@ -374,13 +374,13 @@ namespace CSharp
 
                                 Total = l.Count();
 
-                                for (int j = 0; j < ((object[])l).Count(); j++)
+                                for (int j = 0; j < l.Count(); j++)
                                 {
                                     // Each remote host entry is itself an array, and its third
                                     // element is a flags string. Only "1" counts as connected.
                                     object[] one_host = (object[])l[j];
                                     String flags = (String)one_host[2];                                    
-                                    if (string.Compare(flags.ToString(), "1", StringComparison.CurrentCulture) == 0)
+                                    if (string.Compare(flags, "1", StringComparison.CurrentCulture) == 0)
                                     {
                                         i_connected++;
                                     }
@@ -541,7 +541,7 @@ namespace CSharp
 
                     object[] list = (object[])conn;
 
-                    for (int i = 0; i < ((object[])list).Count(); i++)
+                    for (int i = 0; i < list.Count(); i++)
                     {
                         Object tag = "name";
                         Object val = 0;
