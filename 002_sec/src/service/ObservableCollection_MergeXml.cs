@@ -25,23 +25,23 @@ namespace sec.service
         updated.Add(key);
         // On duplicate keys the first match is updated, and a repeated XML key updates the same
         // entry again.
-        var su = self.FirstOrDefault(x => collectionKey(x) == key);
-        if (su != null)
+        var item = self.FirstOrDefault(x => collectionKey(x) == key);
+        if (item != null)
         {
-          readXml(su, el);
+          readXml(item, el);
         }
         else
         {
-          su = new T();
-          readXml(su, el);
-          self.Add(su);
+          item = new T();
+          readXml(item, el);
+          self.Add(item);
         }
       }
 
       // ToList snapshots the matches so removing items does not alter the sequence being
       // enumerated.
-      foreach (var su in self.Where(x => !updated.Contains(collectionKey(x))).ToList())
-        self.Remove(su);
+      foreach (var item in self.Where(x => !updated.Contains(collectionKey(x))).ToList())
+        self.Remove(item);
     }
   }
 }
