@@ -332,21 +332,21 @@ namespace sec.model
 		{
 			get
 			{
-				string n = null;
+				string stop = null;
 				switch (Stopbits)
 				{
-					case Stopbits.One: n = "1"; break;
-					case Stopbits.OneAndHalf: n = "1.5"; break;
-					case Stopbits.Two: n = "2"; break;
+					case Stopbits.One: stop = "1"; break;
+					case Stopbits.OneAndHalf: stop = "1.5"; break;
+					case Stopbits.Two: stop = "2"; break;
 				}
-				string m = "";
+				string flow = "";
 				switch (FlowControl)
 				{
-					case FlowControl.XonXoff: m = ",X"; break;
-					case FlowControl.Hardware: m = ",P"; break;
+					case FlowControl.XonXoff: flow = ",X"; break;
+					case FlowControl.Hardware: flow = ",P"; break;
 				}
-				var p = System.Enum.GetName(typeof(Parity), Parity)[0];
-				return string.Join(",", Baudrate, p, Databits, n + m);
+				var parity = System.Enum.GetName(typeof(Parity), Parity)[0];
+				return string.Join(",", Baudrate, parity, Databits, stop + flow);
 			}
 			set
 			{
